@@ -127,6 +127,7 @@ public class NPCDialogueTrigger : MonoBehaviour
         {
             if(!assignedQuest)
             {
+                questAssignTextGO.SetActive(true);
                 if(questAssignTextGO.GetComponent<TextMeshProUGUI>().text == "")
                 {
                     questAssignTextGO.GetComponent<TextMeshProUGUI>().text = questAssignText;
@@ -170,7 +171,7 @@ public class NPCDialogueTrigger : MonoBehaviour
             questitem.GetComponent<PickupQuestItems>().interactionCol.enabled = false;
         }
         
-        isDialogueFinished = true;
+        isDialogueFinished = false;
         playerInRange = false;
         alreadyTalking = false;
         finishedQuest = false;

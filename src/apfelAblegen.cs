@@ -56,7 +56,7 @@ public class apfelAblegen : MonoBehaviour
             // prompt no longer appears here.
             itemmanager.setCarriedQuestItem(0);
             dialoguemanager = gamemanager.GetComponent<DialogueManager>();
-            Destroy(GetComponent<münzeAblegen>());
+            Destroy(GetComponent<apfelAblegen>());
         }
     }
 
