@@ -25,6 +25,30 @@ public class SceneTest
         }
     }
 
+    // Touches the object, presses Interact once and leaves it again.
+    protected void interactWith(string name)
+    {
+        run("touch " + name);
+        press("Interact");
+        run("leave " + name);
+    }
+
+    protected string text(string name)
+    {
+        return v.get<TMPro.TextMeshProUGUI>(name).text;
+    }
+
+    protected ItemManager items
+    {
+        get { return v.get<ItemManager>("Gamemanager"); }
+    }
+
+    protected void die()
+    {
+        v.player.GetComponent<PlayerHealth>().takeDamage(1000);
+        run("wait 0.1");
+    }
+
     protected void press(string key, int times = 1)
     {
         for (int i = 0; i < times; i++)

@@ -1,0 +1,59 @@
+using UnityEngine;
+using Xunit;
+
+public class RewardTests : SceneTest
+{
+    [Fact]
+    public void claimingTheFishRecordsItAndOpensThePortal()
+    {
+        interactWith("Fischer");
+        interactWith("Axt");
+        interactWith("Baum");
+        run("touch Fisch");
+        Assert.True(v.prompt.activeSelf);
+        run("hold Interact");
+        Assert.False(v.questText.activeSelf);
+        Assert.Equal("", text("QuestText"));
+        Assert.Equal("Fisch", v.rewardIcons[1].sprite.name);
+        Assert.True(v.player.GetComponent<PlayerHealth>().getHasFish());
+        Assert.True(v.portal.activeSelf);
+        Assert.Equal(0.25f, v.mainLight.intensity);
+        Assert.Equal(0.1f, v.get<Light>("RimLight").intensity);
+        Assert.False(v.prompt.activeSelf);
+        Assert.Null(v.get("Fisch"));
+    }
+
+    [Fact]
+    public void aRewardIsInertBeforeItsQuestAndGoneAfterOneClaim()
+    {
+        interactWith("Fackel");
+        Assert.False(v.prompt.activeSelf);
+        Assert.Equal("FackelGrau", v.rewardIcons[0].sprite.name);
+        interactWith("Bergmann");
+        interactWith("Muenze");
+        interactWith("Hoehleneingang");
+        interactWith("Fackel");
+        Assert.True(items.getHasFackel());
+        Assert.Equal("Fackel", v.rewardIcons[0].sprite.name);
+        Assert.Null(v.get("Fackel"));
+    }
+
+    [Fact]
+    public void swordAndShieldAreRecordedOnTheMovement()
+    {
+        interactWith("Baeuerin");
+        interactWith("Apfel");
+        interactWith("Korb");
+        interactWith("Schild");
+        die();
+        interactWith("Schmied");
+        interactWith("LeererEimer");
+        interactWith("VollerEimer");
+        interactWith("Ofen");
+        interactWith("Schwert");
+        PlayerMovement movement = v.player.GetComponent<PlayerMovement>();
+        Assert.True(movement.getHasShield() && movement.getHasSword());
+        Assert.Equal("Schwert", v.rewardIcons[3].sprite.name);
+        Assert.Equal("Schild", v.rewardIcons[4].sprite.name);
+    }
+}
