@@ -22,4 +22,15 @@ public class BossPortal : MonoBehaviour
         float noise = Mathf.PerlinNoise(random, Time.time);
         light.intensity = Mathf.Lerp(minIntensity, maxIntensity, noise);         
     }
+
+    // Entering the portal starts the boss fight at the boss spawn, as resetWorld does on boss days.
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.CompareTag("Player"))
+        {
+            Gamemanager gamemanager = GameObject.FindGameObjectWithTag("Gamemanager").GetComponent<Gamemanager>();
+            gamemanager.startBossMode();
+            other.transform.position = gamemanager.PlayerBossSpawn.position;
+        }
+    }
 }
