@@ -39,6 +39,7 @@ namespace UnityEngine
         public static void makePrefab(GameObject prefab)
         {
             objects.Remove(prefab);
+            prefab.inScene = false;
             foreach (Transform child in prefab.transform.children)
             {
                 makePrefab(child.gameObject);
@@ -142,7 +143,7 @@ namespace UnityEngine
 
         private static bool isLive(Collider collider)
         {
-            return collider != null && collider.enabled && collider.gameObject.activeInHierarchy && objects.Contains(collider.gameObject);
+            return collider != null && collider.enabled && collider.gameObject.activeInHierarchy && collider.gameObject.inScene;
         }
 
         private static void send(Collider to, string message, Collider other)
@@ -164,7 +165,7 @@ namespace UnityEngine
         private static bool running(MonoBehaviour behaviour, bool mustBeEnabled)
         {
             return behaviour != null && (behaviour.enabled || !mustBeEnabled) && behaviour.gameObject.activeInHierarchy
-                && objects.Contains(behaviour.gameObject) && behaviour.gameObject.components.Contains(behaviour);
+                && behaviour.gameObject.inScene;
         }
 
         // A snapshot; each is checked again just before it is called, since earlier calls in the

@@ -66,6 +66,7 @@ namespace UnityEngine
         public Transform transform { get; }
         internal List<Component> components = new List<Component>();
         private bool active = true;
+        internal bool inScene = true;
 
         public GameObject(string name)
         {

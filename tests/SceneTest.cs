@@ -49,6 +49,29 @@ public class SceneTest
         run("wait 0.1");
     }
 
+    // Waits, a tenth of a second at a time, until an active object of that name is there.
+    protected GameObject waitFor(string name, float seconds = 60)
+    {
+        for (float waited = 0; waited < seconds; waited += 0.1f)
+        {
+            GameObject found = Engine.objects.Find(o => o.name == name && o.activeInHierarchy);
+            if (found != null)
+            {
+                return found;
+            }
+            run("wait 0.1");
+        }
+        throw new System.TimeoutException(name);
+    }
+
+    // Rings the bells for the infinity reward and goes through the portal.
+    protected void fightWithInfinity()
+    {
+        interactWith("Priester");
+        interactWith("Glocken");
+        interactWith("Portal");
+    }
+
     protected void press(string key, int times = 1)
     {
         for (int i = 0; i < times; i++)
