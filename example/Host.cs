@@ -29,7 +29,7 @@ public class Host
 
     /// <summary>
     /// hold KEY, release KEY, touch A [B], leave A [B] (B is the player and its sword when left
-    /// out) or wait SECONDS.
+    /// out), event NAME (an animation event on the player) or wait SECONDS.
     /// </summary>
     public void run(string line)
     {
@@ -53,6 +53,15 @@ public class Host
         else if (words[0] == "leave" && words.Length is 2 or 3)
         {
             leave(words[1], words.Length == 3 ? words[2] : null);
+        }
+        else if (words[0] == "event" && words.Length == 2)
+        {
+            // An animation event, called by name on the player's animator as the engine would.
+            if (!village.player.GetComponent<Animator>().fireEvent(words[1]))
+            {
+                output.WriteLine("unknown name: " + words[1]);
+                return;
+            }
         }
         else if (words[0] == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
         {
@@ -152,7 +161,8 @@ public class Host
             string walking = animator.GetBool("walking") ? "walking" : "";
             string blocking = animator.GetBool("block") ? "block" : "";
             string triggers = animator.triggers.Count > 0 ? animator.triggers.Last() + " (" + animator.triggers.Count + " so far)" : "";
-            now["animation " + animator.gameObject.name] = string.Join(" ", new[] { triggers, walking, blocking }.Where(s => s != ""));
+            string shownNow = string.Join(" ", new[] { triggers, walking, blocking }.Where(s => s != ""));
+            now["animation " + animator.gameObject.name] = shownNow == "" ? "-" : shownNow;
         }
         return now;
     }

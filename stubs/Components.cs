@@ -85,12 +85,17 @@ namespace UnityEngine
 
         // Stand-in's own, for the host: an animation event, which calls the method of that name
         // on every component of this object, as the animator does when a clip reaches the event.
-        public void fireEvent(string functionName)
+        // It answers whether any component had such a method.
+        public bool fireEvent(string functionName)
         {
+            bool found = false;
             foreach (Component component in gameObject.components.ToArray())
             {
-                component.GetType().GetMethod(functionName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)?.Invoke(component, null);
+                MethodInfo method = component.GetType().GetMethod(functionName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
+                method?.Invoke(component, null);
+                found |= method != null;
             }
+            return found;
         }
 
         internal override void afterCopy()

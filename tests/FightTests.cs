@@ -18,17 +18,24 @@ public class FightTests : SceneTest
     }
 
     [Fact]
-    public void swingsHitTheBossOnceEachUntilTheWinScreenIsOpaque()
+    public void swingsHitTheBossOnceEachByItsArmorUntilTheWinScreenIsOpaque()
     {
-        interactWith("Priester");
-        interactWith("Glocken");
-        die();
         earnTheSword();
         interactWith("Portal");
         Assert.True(v.get("Sword").activeSelf);
+        Assert.Equal(1f, v.bossArmor.value);
         run("touch Boss");
         press("Attack");
         Assert.Contains(v.player.GetComponent<Animator>().triggers[0], new[] { "attack1", "attack2", "attack3" });
+        Assert.Equal(100, bossHealth);
+
+        die();
+        interactWith("Priester");
+        interactWith("Glocken");
+        interactWith("Portal");
+        Assert.Equal(0.5f, v.bossArmor.value);
+        run("wait 2");
+        press("Attack");
         Assert.Equal(95, bossHealth);
         run("wait 1");
         press("Attack");
@@ -52,19 +59,16 @@ public class FightTests : SceneTest
     }
 
     [Fact]
-    public void theBossArmorFollowsTorchAndInfinity()
+    public void bothItemsLetTheFullHitLandOnABossHealedForTheNextFight()
     {
-        earnTheSword();
-        interactWith("Portal");
-        Assert.Equal(1f, v.bossArmor.value);
-        run("touch Boss");
-        press("Attack");
-        Assert.Equal(100, bossHealth);
-        run("leave Boss");
-
-        die();
         interactWith("Priester");
         interactWith("Glocken");
+        die();
+        earnTheSword();
+        interactWith("Portal");
+        run("touch Boss");
+        press("Attack");
+        Assert.Equal(95, bossHealth);
         die();
         interactWith("Bergmann");
         interactWith("Muenze");
@@ -72,7 +76,8 @@ public class FightTests : SceneTest
         interactWith("Fackel");
         interactWith("Portal");
         Assert.Equal(0f, v.bossArmor.value);
-        run("wait 2", "touch Boss");
+        Assert.Equal(100, bossHealth);
+        run("wait 2");
         press("Attack");
         Assert.Equal(90, bossHealth);
     }

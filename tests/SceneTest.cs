@@ -45,6 +45,7 @@ public class SceneTest
 
     protected void die()
     {
+        run("wait 0.02");
         v.player.GetComponent<PlayerHealth>().takeDamage(1000);
         run("wait 0.1");
     }
@@ -70,6 +71,11 @@ public class SceneTest
         interactWith("Priester");
         interactWith("Glocken");
         interactWith("Portal");
+    }
+
+    protected static void assertNear(Vector3 expected, Vector3 actual)
+    {
+        Assert.True((expected - actual).magnitude < 0.05f, expected + " expected, not " + actual);
     }
 
     protected void press(string key, int times = 1)
