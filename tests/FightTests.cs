@@ -8,15 +8,6 @@ public class FightTests : SceneTest
         get { return v.bossHealth.value; }
     }
 
-    private void earnTheSword()
-    {
-        interactWith("Schmied");
-        interactWith("LeererEimer");
-        interactWith("VollerEimer");
-        interactWith("Ofen");
-        interactWith("Schwert");
-    }
-
     [Fact]
     public void swingsHitTheBossOnceEachByItsArmorUntilTheWinScreenIsOpaque()
     {
@@ -70,10 +61,7 @@ public class FightTests : SceneTest
         press("Attack");
         Assert.Equal(95, bossHealth);
         die();
-        interactWith("Bergmann");
-        interactWith("Muenze");
-        interactWith("Hoehleneingang");
-        interactWith("Fackel");
+        earnTheTorch();
         interactWith("Portal");
         Assert.Equal(0f, v.bossArmor.value);
         Assert.Equal(100, bossHealth);

@@ -12,10 +12,7 @@ public class LoopTests : SceneTest
     public void dyingInTheFightStartsTheNextDayWithTheWorldReset()
     {
         run("wait 1.5");
-        interactWith("Fischer");
-        interactWith("Axt");
-        interactWith("Baum");
-        interactWith("Fisch");
+        earnTheFish();
         interactWith("Portal");
         v.player.GetComponent<PlayerHealth>().takeDamage(40);
         v.player.GetComponent<PlayerHealth>().setCurrentDamageBlock(0.5f);

@@ -56,19 +56,12 @@ public class PlayerTests : SceneTest
     [Fact]
     public void theShieldHalvesDamageWhileBlockHeldInTheFightAndAnAttackEndsIt()
     {
-        interactWith("Baeuerin");
-        interactWith("Apfel");
-        interactWith("Korb");
-        interactWith("Schild");
+        earnTheShield();
         run("hold Block");
         Assert.Equal(0, v.armor.value);
         run("release Block");
         die();
-        interactWith("Schmied");
-        interactWith("LeererEimer");
-        interactWith("VollerEimer");
-        interactWith("Ofen");
-        interactWith("Schwert");
+        earnTheSword();
         interactWith("Portal");
         Assert.True(v.get("Shield").activeSelf && v.get("Sword").activeSelf);
         run("hold Block");
@@ -88,10 +81,7 @@ public class PlayerTests : SceneTest
     [Fact]
     public void theFishHealsOncePerFightUpToAHundred()
     {
-        interactWith("Fischer");
-        interactWith("Axt");
-        interactWith("Baum");
-        interactWith("Fisch");
+        earnTheFish();
         health.takeDamage(50);
         press("Heal");
         Assert.Equal(50, health.getCurrentHealth());
@@ -102,10 +92,7 @@ public class PlayerTests : SceneTest
         press("Heal");
         Assert.Equal(80, health.getCurrentHealth());
         die();
-        interactWith("Bergmann");
-        interactWith("Muenze");
-        interactWith("Hoehleneingang");
-        interactWith("Fackel");
+        earnTheTorch();
         interactWith("Portal");
         health.takeDamage(10);
         press("Heal");

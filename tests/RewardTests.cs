@@ -29,10 +29,7 @@ public class RewardTests : SceneTest
         interactWith("Fackel");
         Assert.False(v.prompt.activeSelf);
         Assert.Equal("FackelGrau", v.rewardIcons[0].sprite.name);
-        interactWith("Bergmann");
-        interactWith("Muenze");
-        interactWith("Hoehleneingang");
-        interactWith("Fackel");
+        earnTheTorch();
         Assert.True(items.getHasFackel());
         Assert.Equal("Fackel", v.rewardIcons[0].sprite.name);
         Assert.Null(v.get("Fackel"));
@@ -41,16 +38,9 @@ public class RewardTests : SceneTest
     [Fact]
     public void swordAndShieldAreRecordedOnTheMovement()
     {
-        interactWith("Baeuerin");
-        interactWith("Apfel");
-        interactWith("Korb");
-        interactWith("Schild");
+        earnTheShield();
         die();
-        interactWith("Schmied");
-        interactWith("LeererEimer");
-        interactWith("VollerEimer");
-        interactWith("Ofen");
-        interactWith("Schwert");
+        earnTheSword();
         PlayerMovement movement = v.player.GetComponent<PlayerMovement>();
         Assert.True(movement.getHasShield() && movement.getHasSword());
         Assert.Equal("Schwert", v.rewardIcons[3].sprite.name);

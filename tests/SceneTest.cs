@@ -65,6 +65,35 @@ public class SceneTest
         throw new System.TimeoutException(name);
     }
 
+    // Each finishes a resident's quest and claims its reward.
+    protected void earnTheFish()
+    {
+        quest("Fischer", "Axt", "Baum", "Fisch");
+    }
+
+    protected void earnTheTorch()
+    {
+        quest("Bergmann", "Muenze", "Hoehleneingang", "Fackel");
+    }
+
+    protected void earnTheSword()
+    {
+        quest("Schmied", "LeererEimer", "VollerEimer", "Ofen", "Schwert");
+    }
+
+    protected void earnTheShield()
+    {
+        quest("Baeuerin", "Apfel", "Korb", "Schild");
+    }
+
+    private void quest(params string[] steps)
+    {
+        foreach (string step in steps)
+        {
+            interactWith(step);
+        }
+    }
+
     // Rings the bells for the infinity reward and goes through the portal.
     protected void fightWithInfinity()
     {
