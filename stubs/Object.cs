@@ -149,11 +149,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return gameObject.GetComponentInChildren<T>();
-        }
-
         // Gives a copy made by Instantiate state of its own where a shallow copy would share it.
         internal virtual void afterCopy()
         {
