@@ -4,11 +4,6 @@ using Xunit;
 
 public class BossTests : SceneTest
 {
-    private PlayerHealth playerHealth
-    {
-        get { return v.player.GetComponent<PlayerHealth>(); }
-    }
-
     private int projectiles()
     {
         return Engine.objects.Count(o => o.name == "Ring(Clone)" || o.name == "Homing(Clone)");

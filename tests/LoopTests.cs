@@ -14,9 +14,9 @@ public class LoopTests : SceneTest
         run("wait 1.5");
         earnTheFish();
         interactWith("Portal");
-        v.player.GetComponent<PlayerHealth>().takeDamage(40);
-        v.player.GetComponent<PlayerHealth>().setCurrentDamageBlock(0.5f);
-        v.player.GetComponent<PlayerHealth>().takeDamage(1000);
+        playerHealth.takeDamage(40);
+        playerHealth.setCurrentDamageBlock(0.5f);
+        playerHealth.takeDamage(1000);
         run("wait 0.1");
         Assert.Equal(1, gamemanager.getCurrentLoop());
         Assert.Equal(100, v.health.value);

@@ -5,11 +5,6 @@ using Xunit;
 
 public class PlayerTests : SceneTest
 {
-    private PlayerHealth health
-    {
-        get { return v.player.GetComponent<PlayerHealth>(); }
-    }
-
     [Fact]
     public void walkingFollowsTheCameraWithStepsAndTheRigFollows()
     {
@@ -66,12 +61,12 @@ public class PlayerTests : SceneTest
         Assert.True(v.get("Shield").activeSelf && v.get("Sword").activeSelf);
         run("hold Block");
         Assert.Equal(0.5f, v.armor.value);
-        health.takeDamage(20);
-        Assert.Equal(90, health.getCurrentHealth());
+        playerHealth.takeDamage(20);
+        Assert.Equal(90, playerHealth.getCurrentHealth());
         run("release Block");
         Assert.Equal(0, v.armor.value);
-        health.takeDamage(20);
-        Assert.Equal(70, health.getCurrentHealth());
+        playerHealth.takeDamage(20);
+        Assert.Equal(70, playerHealth.getCurrentHealth());
         run("hold Block");
         press("Attack");
         Assert.Equal(0, v.armor.value);
@@ -82,21 +77,21 @@ public class PlayerTests : SceneTest
     public void theFishHealsOncePerFightUpToAHundred()
     {
         earnTheFish();
-        health.takeDamage(50);
+        playerHealth.takeDamage(50);
         press("Heal");
-        Assert.Equal(50, health.getCurrentHealth());
+        Assert.Equal(50, playerHealth.getCurrentHealth());
         interactWith("Portal");
         press("Heal");
         Assert.Equal(80, v.health.value);
         Assert.Equal("FischAus", v.rewardIcons[1].sprite.name);
         press("Heal");
-        Assert.Equal(80, health.getCurrentHealth());
+        Assert.Equal(80, playerHealth.getCurrentHealth());
         die();
         earnTheTorch();
         interactWith("Portal");
-        health.takeDamage(10);
+        playerHealth.takeDamage(10);
         press("Heal");
-        Assert.Equal(100, health.getCurrentHealth());
+        Assert.Equal(100, playerHealth.getCurrentHealth());
     }
 
     [Fact]

@@ -15,7 +15,7 @@ public class RewardTests : SceneTest
         Assert.False(v.questText.activeSelf);
         Assert.Equal("", text("QuestText"));
         Assert.Equal("Fisch", v.rewardIcons[1].sprite.name);
-        Assert.True(v.player.GetComponent<PlayerHealth>().getHasFish());
+        Assert.True(playerHealth.getHasFish());
         Assert.True(v.portal.activeSelf);
         Assert.Equal(0.25f, v.mainLight.intensity);
         Assert.Equal(0.1f, v.get<Light>("RimLight").intensity);

@@ -38,6 +38,11 @@ public class SceneTest
         return v.get<TMPro.TextMeshProUGUI>(name).text;
     }
 
+    protected PlayerHealth playerHealth
+    {
+        get { return v.player.GetComponent<PlayerHealth>(); }
+    }
+
     protected ItemManager items
     {
         get { return v.get<ItemManager>("Gamemanager"); }
@@ -46,7 +51,7 @@ public class SceneTest
     protected void die()
     {
         run("wait 0.02");
-        v.player.GetComponent<PlayerHealth>().takeDamage(1000);
+        playerHealth.takeDamage(1000);
         run("wait 0.1");
     }
 
