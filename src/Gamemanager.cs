@@ -365,7 +365,10 @@ public class Gamemanager : MonoBehaviour
 
         foreach (GameObject go in BossModeStartGOOff)
         {
-            go.SetActive(true);
+            if(go != null)
+            {
+                go.SetActive(true);
+            }
         }
     }
 

@@ -12,6 +12,8 @@ public class LoopTests : SceneTest
     public void dyingInTheFightStartsTheNextDayWithTheWorldReset()
     {
         run("wait 1.5");
+        // startBossMode allows a null entry in BossModeStartGOOff, so ending boss mode must too.
+        gamemanager.BossModeStartGOOff = new[] { v.get("Inventar"), null };
         earnTheFish();
         interactWith("Portal");
         playerHealth.takeDamage(40);
