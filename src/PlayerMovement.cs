@@ -122,7 +122,7 @@ public class PlayerMovement : MonoBehaviour
             anim.SetBool("walking", false);
         }
         velocity.y += gravity * Time.deltaTime;
-        controller.Move(velocity);
+        controller.Move(velocity * Time.deltaTime);
     }
 
     void Move()

@@ -43,7 +43,8 @@ public class PlayerTests : SceneTest
         run("wait 0.1");
         v.player.transform.position = new Vector3(0, 6, 0);
         run("wait 0.02");
-        Assert.InRange(v.player.transform.position.y, 1.01f, 5.99f);
+        // One frame's fall is the velocity times the frame's 0.02 s, not the whole velocity.
+        Assert.InRange(v.player.transform.position.y, 5.9f, 5.99f);
         run("wait 1");
         Assert.Equal(1f, v.player.transform.position.y);
     }
