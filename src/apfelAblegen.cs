@@ -55,7 +55,7 @@ public class apfelAblegen : MonoBehaviour
             // Setting the carried item to 0 makes both the == 5 checks fail afterwards, so the
             // prompt no longer appears here.
             itemmanager.setCarriedQuestItem(0);
-            dialoguemanager = gamemanager.GetComponent<DialogueManager>();
+            dialoguemanager.dialogueParent.SetActive(false);
             Destroy(GetComponent<apfelAblegen>());
         }
     }

@@ -55,7 +55,7 @@ public class baumFällen : MonoBehaviour
             questNPC.GetComponentInChildren<NPCDialogueTrigger>().setFinishedQuest(true);
             // Resetting to 0 empties the quest item slot, so item 1 is used up by this quest.
             itemmanager.setCarriedQuestItem(0);
-            dialoguemanager = gamemanager.GetComponent<DialogueManager>();
+            dialoguemanager.dialogueParent.SetActive(false);
             // Removing this component stops Update and the trigger handlers, so the quest cannot
             // complete a second time. The collider itself stays in the scene.
             Destroy(GetComponent<baumFällen>());

@@ -47,7 +47,7 @@ public class münzeAblegen : MonoBehaviour
             // here.
             itemmanager.QuestItemInventoryImage.sprite = itemmanager.getQuestItemDefaultSprite(); // Questimage is reset
             questNPC.GetComponentInChildren<NPCDialogueTrigger>().setFinishedQuest(true);
-            dialoguemanager = gamemanager.GetComponent<DialogueManager>();
+            dialoguemanager.dialogueParent.SetActive(false);
             // Removing this component stops further Update and trigger calls, so the quest
             // finishes only once.
             Destroy(GetComponent<münzeAblegen>());

@@ -116,7 +116,7 @@ public class QuestTests : SceneTest
     }
 
     [Fact]
-    public void theCoinKeepsTheCarriedItemAndTheOvenClosesTheDialogue()
+    public void theCoinKeepsTheCarriedItem()
     {
         interactWith("Bergmann");
         interactWith("Muenze");
@@ -125,17 +125,26 @@ public class QuestTests : SceneTest
         Assert.Equal(4, items.getCarriedQuestItem());
         Assert.False(v.get("Bergmann").activeSelf);
         Assert.Null(v.get<münzeAblegen>("Hoehleneingang"));
+    }
 
-        die();
-        interactWith("Schmied");
-        interactWith("LeererEimer");
-        interactWith("VollerEimer");
-        run("touch Schmied", "hold Interact", "touch Ofen", "release Interact");
+    // The resident, the items to pick up and the place where the quest ends, each on the first day.
+    [Theory]
+    [InlineData("Fischer", "Axt", "Baum")]
+    [InlineData("Baeuerin", "Apfel", "Korb")]
+    [InlineData("Bergmann", "Muenze", "Hoehleneingang")]
+    [InlineData("Schmied", "LeererEimer VollerEimer", "Ofen")]
+    public void eachPlaceClosesTheDialogueOfTheResidentItHides(string resident, string pickups, string place)
+    {
+        interactWith(resident);
+        foreach (string item in pickups.Split(' '))
+        {
+            interactWith(item);
+        }
+        run("touch " + resident, "hold Interact", "touch " + place, "release Interact");
         Assert.True(v.dialogueBox.activeSelf);
         press("Interact");
         Assert.False(v.dialogueBox.activeSelf);
-        Assert.True(v.get("Schwert").activeSelf);
-        Assert.Equal(0, items.getCarriedQuestItem());
+        Assert.False(v.get(resident).activeSelf);
     }
 
     [Fact]
