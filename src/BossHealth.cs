@@ -44,11 +44,15 @@ public class BossHealth : MonoBehaviour
         // with one item a hit of 1 lands as 0.5; with both items the full hit lands.
         dmg -= dmg * bossDamageReduciton;
 
-        // A hit that reaches or passes 0 sets health to exactly 0 and calls onDeath.
+        // A hit that reaches or passes 0 sets health to exactly 0. Only the hit that takes the last
+        // health calls onDeath, so later hits start no second win fade.
         if (bossCurrentHealth - dmg <= 0f)
         {
+            if (bossCurrentHealth > 0f)
+            {
+                onDeath();
+            }
             bossCurrentHealth = 0;
-            onDeath();
         }
         else
         {
