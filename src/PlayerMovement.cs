@@ -157,17 +157,18 @@ public class PlayerMovement : MonoBehaviour
         controller.Move(Vector3.ClampMagnitude(horizontalMovement + verticalMovement, 1));
 
 
-        anim.SetBool("walking", horizontalMovement + verticalMovement != Vector3.zero);
+        bool moving = horizontalMovement + verticalMovement != Vector3.zero;
+        anim.SetBool("walking", moving);
 
         // The first step sound plays at once with the first clip. Later ones wait step_sound_wait
-        // and avoid repeating the previous clip.
-        if (!last_step_sound_set)
+        // and avoid repeating the previous clip. Keys that do not move the player play none.
+        if (moving && !last_step_sound_set)
         {
             last_step_sound_set = true;
             last_step_sound = Time.time;
             audio_src.PlayOneShot(step_sounds[0]); 
         }
-        else if (Time.time > last_step_sound + step_sound_wait)
+        else if (moving && Time.time > last_step_sound + step_sound_wait)
         {
             last_step_sound = Time.time;
             do 
