@@ -46,8 +46,12 @@ public class PickupQuestItems : MonoBehaviour
         if(outlineRenderer != null)
         {
             // The outline swaps for any entering collider, not only the player. The original
-            // material is kept so exit can restore it.
-            oldMaterial = outlineRenderer.material;
+            // material is kept from the first entry so exit can restore it, even when a second
+            // collider enters while the outline is on.
+            if (oldMaterial == null)
+            {
+                oldMaterial = outlineRenderer.material;
+            }
             outlineRenderer.material = outlineShader;
         }
        
