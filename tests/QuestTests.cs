@@ -35,7 +35,7 @@ public class QuestTests : SceneTest
     }
 
     [Fact]
-    public void theEmptyBucketRevealsTheFullOneWhichOpensTheOven()
+    public void theEmptyBucketRevealsTheFullOneWhichPutsOutTheOven()
     {
         interactWith("Schmied");
         interactWith("LeererEimer");
@@ -45,6 +45,9 @@ public class QuestTests : SceneTest
         interactWith("VollerEimer");
         Assert.Equal(3, items.getCarriedQuestItem());
         Assert.True(v.get<feuerLöschen>("Ofen").enabled && v.get<Collider>("Ofen").enabled);
+        interactWith("Ofen");
+        Assert.True(v.get("Schwert").activeSelf);
+        Assert.Equal(0, items.getCarriedQuestItem());
     }
 
     [Fact]
