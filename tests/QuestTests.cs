@@ -138,11 +138,7 @@ public class QuestTests : SceneTest
     [InlineData("Schmied", "LeererEimer VollerEimer", "Ofen")]
     public void eachPlaceClosesTheDialogueOfTheResidentItHides(string resident, string pickups, string place)
     {
-        interactWith(resident);
-        foreach (string item in pickups.Split(' '))
-        {
-            interactWith(item);
-        }
+        quest((resident + " " + pickups).Split(' '));
         run("touch " + resident, "hold Interact", "touch " + place, "release Interact");
         Assert.True(v.dialogueBox.activeSelf);
         press("Interact");

@@ -91,7 +91,7 @@ public class SceneTest
         quest("Baeuerin", "Apfel", "Korb", "Schild");
     }
 
-    private void quest(params string[] steps)
+    protected void quest(params string[] steps)
     {
         foreach (string step in steps)
         {
