@@ -243,8 +243,7 @@ public class Boss : MonoBehaviour
                 // 16 projectiles 22.5 degrees apart cover the full circle, since 16 × 22.5 = 360.
                 for(int i = 0; i < 16; i++)
                 {
-                    GameObject clone;
-                    clone = Instantiate(attack0_projectiles[random.Next(attack0_projectiles.Length)], transform.position, transform.rotation);
+                    GameObject clone = Instantiate(attack0_projectiles[random.Next(attack0_projectiles.Length)], transform.position, transform.rotation);
                     clone.transform.Rotate(0, i*22.5f, 0);
                     Destroy(clone, attack0_projectile_lifetime);
 
@@ -283,15 +282,13 @@ public class Boss : MonoBehaviour
                 // Each tick spawns one random prefab with the prefab's own rotation and pushes it
                 // straight up.
                 GameObject prefab = attack1_projectiles[random.Next(attack1_projectiles.Length)];
-                GameObject clone;
-                clone = Instantiate(prefab, transform.position, prefab.transform.rotation);
+                GameObject clone = Instantiate(prefab, transform.position, prefab.transform.rotation);
 
                 audio_src_attack1.PlayOneShot(attack1_sounds[random.Next(attack1_sounds.Length)], 0.5f);
 
                 Destroy(clone, attack1_projectile_lifetime);
 
-                Vector3 direction = (Vector3.up);
-                clone.GetComponent<Rigidbody>().AddForce(direction * attack1_speed);
+                clone.GetComponent<Rigidbody>().AddForce(Vector3.up * attack1_speed);
             }
             
         }
@@ -325,8 +322,7 @@ public class Boss : MonoBehaviour
             // in Start. If specialAttackLength is under 1.85 s it never spawns.
             if(Time.time > specialAttack_animation_endtime  && !specialAttack_instantiated)
             {
-                GameObject prefab = specialAttack_projectile;
-                Instantiate(prefab, startPos, prefab.transform.rotation);
+                Instantiate(specialAttack_projectile, startPos, specialAttack_projectile.transform.rotation);
                 audio_src_specialAttack.PlayOneShot(specialAttack_shockwave_sound);
                 specialAttack_instantiated = true;
                 Debug.Log("Instatiated");
