@@ -74,7 +74,7 @@ public class Gamemanager : MonoBehaviour
        
         // Below 5% alpha the overlay is switched off so it no longer draws, and its color is set
         // fully clear.
-        if(FadeImg.GetComponent<Image>().color.a <= 0.05f)
+        if(FadeImg.color.a <= 0.05f)
         {
             FadeImg.enabled = false;
             FadeImg.color = Color.clear;
@@ -390,10 +390,10 @@ public class Gamemanager : MonoBehaviour
     {
         // Alpha falls 0.75 per second, so going from 1 to 0.05 takes about 1.27 s. It then snaps
         // to 0, and Update disables the image.
-        while (FadeImg.GetComponent<Image>().color.a > 0.05f)
+        while (FadeImg.color.a > 0.05f)
         {
             Color tmp = FadeImg.color;
-            tmp.a = FadeImg.GetComponent<Image>().color.a - 0.75f * Time.deltaTime;
+            tmp.a = FadeImg.color.a - 0.75f * Time.deltaTime;
             FadeImg.color = tmp;
             yield return null;
         }
@@ -407,10 +407,10 @@ public class Gamemanager : MonoBehaviour
     private IEnumerator FadeToBlack()
     {
         // Alpha rises 0.75 per second until it reaches 0.95, then snaps to 1.
-        while (FadeImg.GetComponent<Image>().color.a < 0.95f)
+        while (FadeImg.color.a < 0.95f)
         {
             Color tmp = FadeImg.color;
-            tmp.a = FadeImg.GetComponent<Image>().color.a + 0.75f * Time.deltaTime;
+            tmp.a = FadeImg.color.a + 0.75f * Time.deltaTime;
             FadeImg.color = tmp;
             yield return null;
         }
