@@ -24,7 +24,7 @@ public class BossHealth : MonoBehaviour
     private Image WinScreen;
     private ItemManager itemmanager;
     private float bossCurrentHealth;
-    private float bossDamageReduciton;
+    private float bossDamageReduction;
 
     // Start is called before the first frame update
     void Start()
@@ -42,7 +42,7 @@ public class BossHealth : MonoBehaviour
     {
         // The reduction is the fraction of a hit removed. With no items it is 1 and nothing lands;
         // with one item a hit of 1 lands as 0.5; with both items the full hit lands.
-        dmg -= dmg * bossDamageReduciton;
+        dmg -= dmg * bossDamageReduction;
 
         // A hit that reaches or passes 0 sets health to exactly 0. Only the hit that takes the last
         // health calls onDeath, so later hits start no second win fade.
@@ -84,28 +84,28 @@ public class BossHealth : MonoBehaviour
     /// </summary>
     public void calcDmgReduction()
     {
-        bossDamageReduciton = 1;
+        bossDamageReduction = 1;
 
         if(itemmanager.getHasFackel())
         {
-            bossDamageReduciton -= 0.5f;
+            bossDamageReduction -= 0.5f;
         }
 
         if(itemmanager.getHasInfinity())
         {
-            bossDamageReduciton -= 0.5f;
+            bossDamageReduction -= 0.5f;
         }
     }
 
     public float getdmgReduction()
     {
-        return bossDamageReduciton;
+        return bossDamageReduction;
     }
 
     public void updateSlider()
     {
         bossHealthSlider.value = bossCurrentHealth;
-        bossArmorSlider.value = bossDamageReduciton;   
+        bossArmorSlider.value = bossDamageReduction;   
     }
 
     void onDeath()

@@ -13,7 +13,7 @@ public class ItemManager : MonoBehaviour
     
     public Image QuestItemInventoryImage;
     public GameObject QuestTextGO;
-    private Sprite questItmedefaultSprite;
+    private Sprite questItemDefaultSprite;
 
     public List<GameObject> QuestItems;
     public Sprite[] QuestItemSprites;
@@ -75,7 +75,7 @@ public class ItemManager : MonoBehaviour
     {
         gamemanager = GetComponent<Gamemanager>();   
         // Captured once so resetWorld can restore the empty inventory icon every loop.
-        questItmedefaultSprite = QuestItemInventoryImage.sprite;
+        questItemDefaultSprite = QuestItemInventoryImage.sprite;
     }
 
     
@@ -159,7 +159,7 @@ public class ItemManager : MonoBehaviour
 
     public Sprite getQuestItemDefaultSprite()
     {
-        return questItmedefaultSprite;
+        return questItemDefaultSprite;
     }
 
     // Quest Rewards
