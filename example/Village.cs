@@ -220,7 +220,7 @@ public class Village
             sentencesLoopOnlyBoss = new[] { "Go. The day will not wait for you." },
             sentencesLoopFinishedQuest = new[] { "The lamps burn again. Take the torch." },
         });
-        GameObject coin = questItem("Muenze", 4, 14, -4, bergmann);
+        questItem("Muenze", 4, 14, -4, bergmann);
         GameObject cave = place("Hoehleneingang", 20, 0);
         GameObject torch = reward("Fackel", 1, 20, 2, true);
         münzeAblegen caveQuest = cave.AddComponent<münzeAblegen>();
